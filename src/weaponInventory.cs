@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Weapon inventory; opening and closing it shows or hides its canvas.
+/// </summary>
+public class weaponInventory : MonoBehaviour
+{
+    public List<Weapon> weaponListRifle = new List<Weapon>();
+    public List<Weapon> weaponListPistol = new List<Weapon>();
+    public List<inventoryItem> items = new List<inventoryItem>();
+    public Weapon choosenWeapon;
+    public Weapon previousWeapon;
+    public Canvas inventoryCanvas;
+    public bool inventoryIsOpened;
+    public Sprite choosenItem;
+    public Sprite unchoosenItem;
+    // Start is called before the first frame update
+    public void Start()
+    {
+
+    }
+    public void SetWeaponRifle(int wpnType)
+    {
+
+    }
+    public void SetWeaponPistol(int wpnType)
+    {
+
+    }
+
+    public void CheckCurrentWeapon()
+    {
+    }
+
+    public void openInventory()
+    {
+        // Each call flips the state, so one button both opens and closes the inventory.
+        inventoryIsOpened = !inventoryIsOpened;
+        CheckCurrentWeapon();
+        if (inventoryIsOpened)
+        {
+            inventoryCanvas.enabled = true;
+        }
+        else
+            inventoryCanvas.enabled = false;
+    }
+}
