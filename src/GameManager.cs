@@ -3,14 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public enum GameSates
-{
-    Idle,
-    MainMenu,
-    Play,
-    Pause
-}
-
 /// <summary>
 /// Global singleton kept across scene loads. It holds progress, language, difficulty and the UI
 /// string tables.

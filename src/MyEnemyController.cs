@@ -71,7 +71,7 @@ public class MyEnemyController : MonoBehaviour, IDamage
     }
     public enum EnemyType
     {
-        enemy_1=0
+        mild=0
     }
 
     public EnemyType enemyType;
