@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The host's share of 2D physics, which the engine stand-in leaves out: gravity for the player and
+/// the contacts between overlapping colliders, reported through SendMessage as Unity reports them.
+/// </summary>
+public static class Physics
+{
+    public const float Gravity = 20f;
+    static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+
+    /// <summary>Pulls the body down until its collider rests on top of the ground's.</summary>
+    public static void Fall(Rigidbody2D body, Collider2D ground)
+    {
+        if (!body || !ground || Time.timeScale == 0 || body.transform.parent != null) return;
+        float bottom = body.GetComponent<Collider2D>().bounds.min.y, top = ground.bounds.max.y;
+        if (bottom > top + 0.001f || body.velocity.y > 0)
+            body.velocity.y -= Gravity * Time.fixedDeltaTime;
+        else if (body.velocity.y < 0)
+        {
+            body.velocity.y = 0;
+            body.transform.position += new Vector3(0, top - bottom, 0);
+        }
+    }
+
+    /// <summary>
+    /// Enter, stay and exit messages for every pair of enabled colliders that overlap, where one of
+    /// the two has a Rigidbody2D; a trigger on either side makes it a trigger contact.
+    /// </summary>
+    public static void ReportContacts()
+    {
+        var colliders = new List<Collider2D>();
+        foreach (var c in Object.FindObjectsOfType<Collider2D>())
+            if (c.enabled) colliders.Add(c);
+        var now = new HashSet<(Collider2D, Collider2D)>();
+        for (int i = 0; i < colliders.Count; i++)
+            for (int j = i + 1; j < colliders.Count; j++)
+            {
+                Collider2D a = colliders[i], b = colliders[j];
+                if ((a.GetComponent<Rigidbody2D>() || b.GetComponent<Rigidbody2D>()) && Root(a) != Root(b) && Overlap(a.bounds, b.bounds))
+                    now.Add((a, b));
+            }
+        foreach (var pair in now)
+            Send(pair, touching.Contains(pair) ? "Stay" : "Enter");
+        foreach (var pair in touching)
+            if (!now.Contains(pair) && pair.Item1 && pair.Item2) Send(pair, "Exit");
+        touching.Clear();
+        touching.UnionWith(now);
+    }
+
+    static Transform Root(Component c)
+    {
+        Transform t = c.transform;
+        while (t.parent != null) t = t.parent;
+        return t;
+    }
+
+    static bool Overlap(Bounds a, Bounds b)
+    {
+        return a.min.x <= b.max.x + 0.01f && b.min.x <= a.max.x + 0.01f && a.min.y <= b.max.y + 0.01f && b.min.y <= a.max.y + 0.01f;
+    }
+
+    static void Send((Collider2D a, Collider2D b) pair, string phase)
+    {
+        if (pair.a.isTrigger || pair.b.isTrigger)
+        {
+            if (phase == "Stay") return;
+            pair.a.SendMessage("OnTrigger" + phase + "2D", pair.b);
+            if (pair.b) pair.b.SendMessage("OnTrigger" + phase + "2D", pair.a);
+        }
+        else
+        {
+            pair.a.SendMessage("OnCollision" + phase + "2D", new Collision2D(pair.b));
+            if (pair.b) pair.b.SendMessage("OnCollision" + phase + "2D", new Collision2D(pair.a));
+        }
+    }
+}
