@@ -13,6 +13,7 @@ public class TrailController : MonoBehaviour
     void Awake()
     {
         enemy = GetComponent<MyEnemyController>();
+        StartCoroutine("SpawnParticle");
     }
 
     /// <summary>
