@@ -409,6 +409,7 @@ public static class Scenes
         handler.weaponList.Add(rifle);
         handler.weaponList.Add(pistol);
         handler.currentWeapon = rifle;
+        inventory.choosenWeapon = rifle;
         inventory.weaponListRifle.Add(rifle);
         inventory.weaponListPistol.Add(pistol);
 

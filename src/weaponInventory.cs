@@ -23,15 +23,28 @@ public class weaponInventory : MonoBehaviour
     }
     public void SetWeaponRifle(int wpnType)
     {
-
+        previousWeapon = choosenWeapon;
+        choosenWeapon = weaponListRifle[wpnType];
+        SceneController.Instance._playerController.GetComponent<WeaponHandler>().SetWeapon(choosenWeapon);
+        CheckCurrentWeapon();
     }
     public void SetWeaponPistol(int wpnType)
     {
-
+        previousWeapon = choosenWeapon;
+        choosenWeapon = weaponListPistol[wpnType];
+        SceneController.Instance._playerController.GetComponent<WeaponHandler>().SetWeapon(choosenWeapon);
+        CheckCurrentWeapon();
     }
 
+    /// <summary>
+    /// Marks the item of the chosen weapon's type; choosenWeapon must be set before the first call.
+    /// </summary>
     public void CheckCurrentWeapon()
     {
+        foreach (inventoryItem item in items)
+        {
+            item.GetComponent<Image>().sprite = (item.weaponType == choosenWeapon.weaponType) ? choosenItem : unchoosenItem;
+        }
     }
 
     public void openInventory()
