@@ -24,6 +24,19 @@ public abstract class GameTest
         Scenes.Step();
     }
 
+    /// <summary>Level 1 on medium, with the player standing at x.</summary>
+    protected static MyPlayerController PlayLevel(float x = 0)
+    {
+        Load("MainMenu");
+        Scenes.game.currentLevelOfDDifficult = GameManager.LevelsOfDifficulty.medium;
+        Load("1");
+        Scenes.player.transform.position = new Vector3(x, 0.5f, 0);
+        Scenes.Step();
+        return Scenes.player;
+    }
+
+    protected static string Scene() { return SceneManager.GetActiveScene().name; }
+
     /// <summary>A bare object for a part that no scene of the example holds, active once built.</summary>
     protected static T Make<T>(string tag = "Untagged", float x = 0, float y = 0) where T : Component
     {
