@@ -36,7 +36,6 @@ namespace UnityEngine
         public void SetFloat(int id, float value) { floats[id] = value; }
         public int GetInteger(int id) { return ints.TryGetValue(id, out var v) ? v : 0; }
         public void SetInteger(int id, int value) { ints[id] = value; }
-        public bool GetBool(int id) { return bools.TryGetValue(id, out var v) && v; }
         public void SetBool(int id, bool value) { bools[id] = value; }
         public void SetTrigger(int id) { triggers.Add(id); }
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
@@ -52,7 +51,6 @@ namespace UnityEngine
             return states.TryGetValue(layerIndex, out var s) ? s : new AnimatorStateInfo();
         }
 
-        public float GetLayerWeight(int layerIndex) { return weights.TryGetValue(layerIndex, out var w) ? w : 0f; }
         public void SetLayerWeight(int layerIndex, float weight) { weights[layerIndex] = weight; }
 
         internal void Advance(float deltaTime)

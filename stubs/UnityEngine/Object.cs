@@ -69,7 +69,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -251,8 +250,6 @@ namespace UnityEngine
         static float Part(float value, float scale) { return scale == 0 ? 0 : value / scale; }
 
         public Vector3 up { get { return rotation * Vector3.up; } }
-
-        public int childCount { get { return children.Count; } }
 
         public Transform parent
         {
