@@ -385,7 +385,6 @@ public static class Scenes
     static void Player()
     {
         var go = Body("Player", "Player", PlayerLayer, 0, 0.5f, 1, 2);
-        go.transform.position = new Vector3(0, 0.5f, 0);
         Add<Animator>(go);
         Add<AudioSource>(go);
         Add<CharacterSoundManager>(go);

@@ -51,12 +51,6 @@ namespace UnityEngine
             return new GameObject(name) { prefab = true };
         }
 
-        public static void Run(float seconds)
-        {
-            int frames = (int)Math.Round(seconds / 0.02f);
-            for (int i = 0; i < frames; i++) Frame();
-        }
-
         public static void Frame()
         {
             if (pendingScene != null) LoadPendingScene();
