@@ -290,6 +290,7 @@ public class MyEnemyController : MonoBehaviour, IDamage
                 _rigidbody.isKinematic = true;
 
                 StopCoroutine("attack");
+                SceneController.Instance.AddScore(ResourcesController._Instance.GetScoreFromEnemey(enemyType));
 
                 break;
            

@@ -13,6 +13,10 @@ public class TrailController : MonoBehaviour
     void Awake()
     {
         enemy = GetComponent<MyEnemyController>();
+    }
+
+    void OnEnable()
+    {
         StartCoroutine("SpawnParticle");
     }
 
