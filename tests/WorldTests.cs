@@ -22,6 +22,10 @@ public class WorldTests : GameTest
         Assert.Equal(enemy._movementSettings.pointB, enemy._movementSettings.destination);
         Scenes.Step(80);
         Assert.True(enemy._rigidbody.velocity.x > 0 && enemy._movementSettings.facingRight);
+        enemy.gameObject.SetActive(false);
+        enemy.gameObject.SetActive(true);
+        Scenes.Step(30);
+        Assert.True(Count("EnemyTrail(Clone)") > 0);
 
         player.transform.position = new Vector3(8, 0.5f, 0);
         Scenes.Step(3);
@@ -33,8 +37,11 @@ public class WorldTests : GameTest
         enemy._animator.Play("hit");
         Scenes.Step(55);
         Assert.Equal(MyEnemyController.CharacterStates.attack, enemy._currentState);
+        int score = Scenes.level.Score;
         enemy.TakeDamage(100);
         Assert.True(enemy.IsDead() && enemy._rigidbody.isKinematic && !enemy._collider.enabled);
+        Scenes.Step(5);
+        Assert.Equal(score + Scenes.resources.scoreMildEnemy, Scenes.level.Score);
         enemy.OnStateChange(MyEnemyController.CharacterStates.idle);
         Assert.True(enemy.IsDead());
     }
