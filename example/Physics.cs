@@ -25,8 +25,9 @@ public static class Physics
     }
 
     /// <summary>
-    /// Enter, stay and exit messages for every pair of enabled colliders that overlap, where one of
-    /// the two has a Rigidbody2D; a trigger on either side makes it a trigger contact.
+    /// Enter, stay and exit messages for every pair of enabled colliders that overlap and are not
+    /// on one Rigidbody2D, where at least one has a body; a trigger on either side makes it a
+    /// trigger contact.
     /// </summary>
     public static void ReportContacts()
     {
@@ -38,7 +39,7 @@ public static class Physics
             for (int j = i + 1; j < colliders.Count; j++)
             {
                 Collider2D a = colliders[i], b = colliders[j];
-                if ((a.GetComponent<Rigidbody2D>() || b.GetComponent<Rigidbody2D>()) && Root(a) != Root(b) && Overlap(a.bounds, b.bounds))
+                if (Body(a) != Body(b) && Overlap(a.bounds, b.bounds))
                     now.Add((a, b));
             }
         foreach (var pair in now)
@@ -49,11 +50,12 @@ public static class Physics
         touching.UnionWith(now);
     }
 
-    static Transform Root(Component c)
+    // The nearest Rigidbody2D up the hierarchy: colliders on one body make no contact.
+    static Rigidbody2D Body(Component c)
     {
         Transform t = c.transform;
-        while (t.parent != null) t = t.parent;
-        return t;
+        while (t != null && !t.GetComponent<Rigidbody2D>()) t = t.parent;
+        return t == null ? null : t.GetComponent<Rigidbody2D>();
     }
 
     static bool Overlap(Bounds a, Bounds b)

@@ -31,20 +31,24 @@ public static class Scenes
 
     static readonly List<GameObject> roots = new List<GameObject>();
 
+    /// <summary>
+    /// Builds each scene that loads, and adds the physics that the host does after the engine's
+    /// physics step: gravity for the player, then contacts.
+    /// </summary>
     public static void Install()
     {
         SceneManager.sceneLoaded += (scene, mode) => Build(scene.name);
-    }
-
-    /// <summary>One frame, then the physics that the host does: gravity and contacts.</summary>
-    public static void Step(int frames = 1)
-    {
-        for (int i = 0; i < frames; i++)
+        Engine.afterPhysics = () =>
         {
-            Engine.Frame();
             if (player) Physics.Fall(player._rigidbody, ground);
             Physics.ReportContacts();
-        }
+        };
+    }
+
+    /// <summary>Runs frames, each with the host's physics.</summary>
+    public static void Step(int frames = 1)
+    {
+        for (int i = 0; i < frames; i++) Engine.Frame();
     }
 
     static void Build(string name)

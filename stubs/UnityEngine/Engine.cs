@@ -44,6 +44,8 @@ namespace UnityEngine
         static readonly List<Removal> removals = new List<Removal>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static string pendingScene;
+        /// <summary>The host's share of the physics step, such as its contacts, run before Update.</summary>
+        public static Action afterPhysics;
         const double Epsilon = 1e-5;
 
         public static GameObject Prefab(string name)
@@ -68,6 +70,7 @@ namespace UnityEngine
             {
                 Each("FixedUpdate");
                 Physics2D.Step();
+                afterPhysics?.Invoke();
             }
             Each("Update");
             StepRoutines();
