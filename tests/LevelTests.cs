@@ -132,6 +132,10 @@ public class LevelTests : GameTest
         Assert.Contains(Object.FindObjectsOfType<projectileController>(), b => b.currentShooter == projectileController.shooter.player);
         for (int i = 0; i < 100 && player.health == 3; i++) Scenes.Step();
         Assert.Equal(2, player.health);
+
+        player.transform.position = Scenes.enemy.transform.position - new Vector3(1.2f, 0, 0);
+        for (int i = 0; i < 200 && player.health == 2; i++) Scenes.Step();
+        Assert.Equal(1, player.health);
     }
 
     [Fact]

@@ -212,31 +212,36 @@ public class WorldTests : GameTest
     [Fact]
     public void PlatformsLetThePlayerUpFromBelowCarryHimAndFallAfterTheDelay()
     {
-        PlayLevel();
-        var platform = Platform(PlatformController.PlatformType.falling);
-        Scenes.Step();
-        platform.SendMessage("OnTriggerEnter2D", PlayerBox());
-        Assert.True(platform.col.enabled);
-        platform.SendMessage("OnCollisionEnter2D", new Collision2D(PlayerBox()));
-        Assert.Same(platform.transform, Scenes.player.transform.parent);
-        Assert.Equal(2.5f, Scenes.player._rigidbody.gravityScale);
-        Scenes.Step(49);
-        Assert.Equal(RigidbodyType2D.Kinematic, platform.GetComponent<Rigidbody2D>().bodyType);
-        Scenes.Step(2);
-        Assert.Equal(RigidbodyType2D.Dynamic, platform.GetComponent<Rigidbody2D>().bodyType);
-        platform.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -1);
-        Scenes.Step(10);
-        Assert.Equal(0.3f, Scenes.player.transform.position.y, 3);
-        platform.SendMessage("OnCollisionExit2D", new Collision2D(PlayerBox()));
-        Assert.Null(Scenes.player.transform.parent);
-        Assert.Equal(5f, Scenes.player._rigidbody.gravityScale);
-
+        var player = PlayLevel();
         var simple = Platform(PlatformController.PlatformType.simple);
-        simple.transform.position = new Vector3(0, 3, 0);
-        Scenes.Step();
-        simple.SendMessage("OnTriggerEnter2D", PlayerBox());
+        simple.transform.position = new Vector3(0, 2, 0);
+        Scenes.Step(2);
         Assert.False(simple.col.enabled);
-        Scenes.Step(60);
+        Assert.Null(player.transform.parent);
+        simple.transform.position = new Vector3(30, 2, 0);
+
+        var platform = Platform(PlatformController.PlatformType.falling);
+        var body = platform.GetComponent<Rigidbody2D>();
+        platform.transform.position = new Vector3(0, -1, 0);
+        Scenes.Step();
+        Assert.True(platform.col.enabled);
+        Assert.Same(platform.transform, player.transform.parent);
+        Assert.Equal(2.5f, player._rigidbody.gravityScale);
+        Scenes.Step(49);
+        Assert.Equal(RigidbodyType2D.Kinematic, body.bodyType);
+        Scenes.Step(2);
+        Assert.Equal(RigidbodyType2D.Dynamic, body.bodyType);
+        body.velocity = new Vector2(0, -1);
+        for (int i = 0; i < 50; i++)
+        {
+            Scenes.Step();
+            Assert.Same(platform.transform, player.transform.parent);
+        }
+        Assert.Equal(-0.5f, player.transform.position.y, 3);
+        Scenes.controls.Jump();
+        Scenes.Step(10);
+        Assert.Null(player.transform.parent);
+        Assert.Equal(5f, player._rigidbody.gravityScale);
         Assert.Equal(RigidbodyType2D.Kinematic, simple.GetComponent<Rigidbody2D>().bodyType);
     }
 
