@@ -369,11 +369,12 @@ public static class Scenes
         Add<Camera>(cam);
         Add<CameraMove>(cam);
         Add<Animator>(cam);
-        Add<CameraEffectController>(cam);
+        var effect = Add<CameraEffectController>(cam);
 
         ground = Body("Ground", "Ground", GroundLayer, 25, -1, 80, 1).GetComponent<Collider2D>();
 
         Player();
+        player.player_died.AddListener(effect.SetEffectTrigger);
         Enemy(12f);
         for (int i = 0; i < 3; i++)
         {

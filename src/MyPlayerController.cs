@@ -345,6 +345,7 @@ public class MyPlayerController : MonoBehaviour, IDamage
                 Camera.main.GetComponent<CameraMove>().enabled = false;
                 dead = true;
                 currentState = CharacterStates.death;
+                player_died.Invoke();
                 SceneController.Instance.OnStateChange(SceneController.levelState.levelFailed);
                 break;
             case CharacterStates.win:

@@ -4,10 +4,18 @@ using UnityEngine.Events;
 
 namespace UnityEngine.Events
 {
+    public delegate void UnityAction();
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
+    /// <summary>Calls its listeners in the order they were added, as a scene's wiring would.</summary>
     [Serializable]
-    public class UnityEvent { }
+    public class UnityEvent
+    {
+        UnityAction listeners;
+
+        public void AddListener(UnityAction call) { listeners += call; }
+        public void Invoke() { listeners?.Invoke(); }
+    }
 }
 
 namespace UnityEngine.EventSystems
