@@ -290,7 +290,7 @@ public class WorldTests : GameTest
         player.transform.position = new Vector3(7, 2, 0);
         Scenes.Step(2);
         Assert.Equal(new Vector3(7, 2, -10), Camera.main.transform.position);
-        Camera.main.GetComponent<CameraEffectController>().SetEffectTrigger();
+        player.OnStateChange(MyPlayerController.CharacterStates.death);
         Assert.Equal(Animator.StringToHash("effect_1"), Camera.main.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).shortNameHash);
     }
 }
