@@ -12,8 +12,6 @@ public class UIController : MonoBehaviour
 
     public void UpdateUI()
     {
-        // fillAmount is clamped to 0 to 1, so health is read as a fraction and any value above 1
-        // shows a full bar.
-        healthUI.fillAmount = SceneController.Instance._playerController.health;
+        healthUI.fillAmount = (float)SceneController.Instance._playerController.health / SceneController.Instance._playerController.health_count;
     }
 }

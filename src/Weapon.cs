@@ -32,6 +32,8 @@ public class Weapon : MonoBehaviour
     }
     public void Reload()
     {
+        WeaponHandler handler = SceneController.Instance._playerController.GetComponent<WeaponHandler>();
+        handler.StartCoroutine(handler.Reload(reload_delay));
     }
     IEnumerator fire_coroutine(bool facing_right)
     {

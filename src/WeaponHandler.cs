@@ -122,8 +122,7 @@ public class WeaponHandler : MonoBehaviour
     {
         isReloading = true;
         yield return new WaitForSeconds(delay);
-        // Adds MaxAmmo to the clip instead of setting it, so leftover rounds are kept on top.
-        currentWeapon.ClipAmmo = currentWeapon.ClipAmmo + currentWeapon.MaxAmmo;
+        currentWeapon.ClipAmmo = currentWeapon.MaxAmmo;
         isReloading = false;
     }
     public void AddWeapon()
