@@ -139,7 +139,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void ChangingWeaponCyclesTheListAndReloadingAddsAClip()
+    public void ChangingWeaponCyclesTheListAndReloadingFillsTheClip()
     {
         PlayLevel();
         var handler = Scenes.player.GetComponent<WeaponHandler>();
@@ -154,11 +154,12 @@ public class LevelTests : GameTest
         Scenes.Step(26);
         Assert.False(handler.isChangingWeapon);
 
-        rifle.ClipAmmo = 4;
-        handler.StartCoroutine(handler.Reload(1f));
+        rifle.ClipAmmo = 12;
+        rifle.Reload();
+        Scenes.Step(49);
         Assert.True(handler.isReloading);
-        Scenes.Step(51);
-        Assert.Equal(34, rifle.ClipAmmo);
+        Scenes.Step(2);
+        Assert.Equal(rifle.MaxAmmo, rifle.ClipAmmo);
         Assert.False(handler.isReloading);
     }
 }

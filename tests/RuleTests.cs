@@ -137,8 +137,9 @@ public class RuleTests : GameTest
         Make<fps>();
         var bar = Make<UIController>();
         bar.healthUI = Make<Image>();
+        Scenes.player.health = 2;
         bar.UpdateUI();
-        Assert.Equal(1f, bar.healthUI.fillAmount);
+        Assert.Equal(2f / 3, bar.healthUI.fillAmount, 4);
 
         var button = Make<MyButton>();
         button.text = Make<Text>();
