@@ -13,7 +13,7 @@ public static class Physics
     /// <summary>Pulls the body down until its collider rests on top of the ground's.</summary>
     public static void Fall(Rigidbody2D body, Collider2D ground)
     {
-        if (!body || !ground || Time.timeScale == 0 || body.transform.parent != null) return;
+        if (!body || !ground || body.transform.parent != null) return;
         float bottom = body.GetComponent<Collider2D>().bounds.min.y, top = ground.bounds.max.y;
         if (bottom > top + 0.001f || body.velocity.y > 0)
             body.velocity.y -= Gravity * Time.fixedDeltaTime;
@@ -32,14 +32,19 @@ public static class Physics
     public static void ReportContacts()
     {
         var colliders = new List<Collider2D>();
+        var bodies = new List<Rigidbody2D>();
         foreach (var c in Object.FindObjectsOfType<Collider2D>())
-            if (c.enabled) colliders.Add(c);
+            if (c.enabled)
+            {
+                colliders.Add(c);
+                bodies.Add(Body(c));
+            }
         var now = new HashSet<(Collider2D, Collider2D)>();
         for (int i = 0; i < colliders.Count; i++)
             for (int j = i + 1; j < colliders.Count; j++)
             {
                 Collider2D a = colliders[i], b = colliders[j];
-                if (Body(a) != Body(b) && Overlap(a.bounds, b.bounds))
+                if (bodies[i] != bodies[j] && Overlap(a.bounds, b.bounds))
                     now.Add((a, b));
             }
         foreach (var pair in now)
@@ -53,9 +58,12 @@ public static class Physics
     // The nearest Rigidbody2D up the hierarchy: colliders on one body make no contact.
     static Rigidbody2D Body(Component c)
     {
-        Transform t = c.transform;
-        while (t != null && !t.GetComponent<Rigidbody2D>()) t = t.parent;
-        return t == null ? null : t.GetComponent<Rigidbody2D>();
+        for (Transform t = c.transform; t != null; t = t.parent)
+        {
+            var body = t.GetComponent<Rigidbody2D>();
+            if (body) return body;
+        }
+        return null;
     }
 
     static bool Overlap(Bounds a, Bounds b)
