@@ -189,7 +189,7 @@ public static class Scenes
     {
         Scene(SimpleScenecontroller.SceneType.menu);
         var canvas = MakeCanvas("HelpCanvas", true).transform;
-        foreach (var type in new[] { UIInfo.TextType.HelpForward, UIInfo.TextType.HelpBack, UIInfo.TextType.HelpJump, UIInfo.TextType.HelpAttack1, UIInfo.TextType.HelpMenu, UIInfo.TextType.HelpWeapon })
+        foreach (var type in new[] { UIInfo.TextType.HelpForward, UIInfo.TextType.HelpBack, UIInfo.TextType.HelpJump, UIInfo.TextType.HelpAttack1, UIInfo.TextType.HelpAttack2, UIInfo.TextType.HelpMenu, UIInfo.TextType.HelpWeapon })
             Label(canvas, type);
         UIButton(canvas, UIInfo.ButtonType.Exit);
     }

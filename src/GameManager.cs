@@ -206,7 +206,8 @@ public class GameManager : MonoBehaviour {
             rusLanguageText.Add(UIInfo.TextType.HelpForward, "Forward");
             rusLanguageText.Add(UIInfo.TextType.HelpBack, "Backward");
             rusLanguageText.Add(UIInfo.TextType.HelpJump, "Jump/\r\n\n2-Jump");
-            rusLanguageText.Add(UIInfo.TextType.HelpAttack1, "Fire");
+            rusLanguageText.Add(UIInfo.TextType.HelpAttack1, "Change weapon");
+            rusLanguageText.Add(UIInfo.TextType.HelpAttack2, "Fire");
             rusLanguageText.Add(UIInfo.TextType.HelpMenu, "Pause/Menu/Back to main menu");
             rusLanguageText.Add(UIInfo.TextType.LooseText, "Lavel failed!");
             rusLanguageText.Add(UIInfo.TextType.WinText, "Level complete!");
