@@ -259,16 +259,19 @@ public class MyEnemyController : MonoBehaviour, IDamage
                     _movementSettings.velocity = new Vector2(_movementSettings.velocityX * -_movementSettings.speedX * 1.5f, _movementSettings.velocityY * -_movementSettings.speedY);
                 }
 
-                // Flip reads the new velocity, so it must run after the velocity is set.
-                Flip();
+                // Flip reads the new velocity, so it must run after the velocity is set; a vertical
+                // patrol has no x velocity to face.
+                if (_movementSettings.velocity.x != 0)
+                    Flip();
                 break;
 
             case CharacterStates.hit:
             
                 break;
             case CharacterStates.attack:
-                FlipControll();
+                // Stopped before turning, as Flip keeps a facing that matches the velocity.
                 _movementSettings.velocity = Vector2.zero;
+                FlipControll();
                 // IsAttacking guards against a second attack coroutine while one is still in its
                 // wait.
                 if (!IsAttacking)
@@ -297,7 +300,8 @@ public class MyEnemyController : MonoBehaviour, IDamage
             case CharacterStates.portal:
 
                 // In portal state the enemy faces the player and then moves away from the player's
-                // side.
+                // side. The old velocity is cleared first, or Flip would keep the facing it matches.
+                _movementSettings.velocity = Vector2.zero;
                 FlipControll();   
                 if (_movementSettings.facingRight)
                     _movementSettings.velocity = new Vector2(_movementSettings.velocityX * -_movementSettings.speedX, _movementSettings.velocityY * _movementSettings.speedY);
@@ -320,9 +324,9 @@ public class MyEnemyController : MonoBehaviour, IDamage
     public void OnMovement()
     {
        
-            // The body velocity is overwritten every physics step, so gravity-driven falls are
-            // cancelled whenever the stored velocity is nonzero.
-            _rigidbody.velocity = _movementSettings.velocity;
+            // The body velocity is overwritten every physics step; a horizontal mover keeps the
+            // body's vertical speed, so gravity still pulls it down.
+            _rigidbody.velocity = vertical_movement ? _movementSettings.velocity : new Vector2(_movementSettings.velocity.x, _rigidbody.velocity.y);
 
     }
        

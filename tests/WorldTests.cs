@@ -60,6 +60,29 @@ public class WorldTests : GameTest
         Assert.NotEqual(MyEnemyController.CharacterStates.attack, enemy._currentState);
     }
 
+    [Fact]
+    public void EnemyFallsToTheGroundAndBackFromAHitInPortalStateFacesThePlayer()
+    {
+        var player = PlayLevel(8);
+        var enemy = Scenes.enemy;
+        enemy.canAttack = false;
+        var host = Engine.afterPhysics;
+        Engine.afterPhysics = () => { Physics.Fall(enemy._rigidbody, Scenes.ground); host(); };
+        float y = enemy.transform.position.y;
+        enemy.transform.position = new Vector3(12, 4, 0);
+        Scenes.Step(40);
+        Assert.Equal(y, enemy.transform.position.y, 2);
+
+        enemy.OnStateChange(MyEnemyController.CharacterStates.portal);
+        Assert.False(enemy._movementSettings.facingRight);
+        enemy.TakeDamage(10);
+        player.transform.position = new Vector3(16, 0.5f, 0);
+        enemy._animator.Play("hit");
+        Scenes.Step(55);
+        Assert.Equal(MyEnemyController.CharacterStates.portal, enemy._currentState);
+        Assert.True(enemy._movementSettings.facingRight && enemy._rigidbody.velocity.x > 0);
+    }
+
     static TurrelController Turret(Vector3 at)
     {
         var go = new GameObject("Turret");
