@@ -155,7 +155,9 @@ public class PortalController : MonoBehaviour, IDamage
                                 OnStateChange(PortalStates.idle);
                                 break;
                             case PortalStates.generate:
-                                OnStateChange(PortalStates.generate);
+                                // Resumed, not entered again, so a hit spawns no extra enemy
+                                // and keeps the generate timer.
+                                _currentState = PortalStates.generate;
                                 break;
                             default:
                                 OnStateChange(PortalStates.idle);

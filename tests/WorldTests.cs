@@ -167,7 +167,12 @@ public class WorldTests : GameTest
         var spawned = Object.FindObjectsOfType<MyEnemyController>().Last();
         Assert.Equal(MyEnemyController.CharacterStates.portal, spawned._currentState);
         Assert.InRange(spawned.transform.position.x, -9f, -7f);
-        Scenes.Step(160);
+        near.TakeDamage(10);
+        near._animator.Play("hit");
+        Scenes.Step(55);
+        Assert.Equal(PortalController.PortalStates.generate, near._currentState);
+        Assert.Equal(1, Count("Enemy(Clone)"));
+        Scenes.Step(105);
         Assert.Equal(2, Count("Enemy(Clone)"));
         Assert.Equal(PortalController.PortalStates.idle, far._currentState);
 
