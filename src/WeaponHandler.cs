@@ -77,20 +77,18 @@ public class WeaponHandler : MonoBehaviour
         isChangingWeapon = true;
         if (currentWeapon)
         {
-            // currentWeapon must be in weaponList; if it is not, IndexOf returns -1 and the next
-            // pick is index 0.
+            // A currentWeapon outside weaponList gives IndexOf -1, so the next pick is index 0.
             int index = weaponList.IndexOf(currentWeapon);
             int last = (index + 1) % weaponList.Count;
-            Weapon previousWeapon = weaponList[index];
+            Weapon previousWeapon = currentWeapon;
             UnEquipWepon(previousWeapon);
             currentWeapon = weaponList[last];
             EquipWepon(currentWeapon);
         }
         else
         {
-            // The first weapon is only assigned here, not equipped, so its animator value and
-            // active state stay as they were.
             currentWeapon = weaponList[0];
+            EquipWepon(currentWeapon);
         }
         SaveWeaponSettings();
     }

@@ -161,5 +161,11 @@ public class LevelTests : GameTest
         Scenes.Step(2);
         Assert.Equal(rifle.MaxAmmo, rifle.ClipAmmo);
         Assert.False(handler.isReloading);
+
+        handler.weaponList.Remove(pistol);
+        handler.SetWeapon(pistol);
+        handler.ChangeWeapon();
+        Assert.Same(rifle, handler.currentWeapon);
+        Assert.False(pistol.gameObject.activeSelf);
     }
 }
