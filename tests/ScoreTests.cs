@@ -158,5 +158,9 @@ public class ScoreTests : GameTest
         Assert.Equal(2, Scenes.game.level);
         Assert.Equal(1, PlayerPrefs.GetInt("level1"));
         Assert.Equal(2, PlayerPrefs.GetInt("max_level"));
+
+        Scenes.game.level = 1;
+        Scenes.game.LoadingNextLevel();
+        Assert.Equal(2, Scenes.game.max_level);
     }
 }
