@@ -53,7 +53,7 @@ public class SaveLoad : MonoBehaviour {
         }
         else
         {
-            GameManager.Instance.level = 1;
+            GameManager.Instance.engLanguage = 0;
         }
 
         // With no saved key, the difficulty keeps its current in-memory value.
