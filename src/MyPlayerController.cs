@@ -396,7 +396,8 @@ public class MyPlayerController : MonoBehaviour, IDamage
                     walkTrail.JumpTrailInstantiate();
                    
                     // The player lands into walk while horizontal input is held, otherwise into
-                    // idle.
+                    // idle, which reads the grounded flag, so it is brought up to date first.
+                    _movementSettings.IsGrounded = true;
                     if (_movementSettings._velocity.x != 0)
                     {
                         OnStateChange(MyPlayerController.CharacterStates.walk);
