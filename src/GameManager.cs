@@ -17,7 +17,7 @@ public class GameManager : MonoBehaviour {
         {
             if(instance == null)
             {
-                return new GameManager();
+                return FindObjectOfType<GameManager>();
             }
 
             return instance;
@@ -132,9 +132,12 @@ public class GameManager : MonoBehaviour {
         // level's number. For example, finishing level 3 writes "level3", then level becomes 4.
         SaveLoad.SaveLevel();
 
-        max_level++;
+        // A replayed earlier level leaves max_level as it is.
+        if (max_level <= level)
+            max_level++;
         level++;
-        // Saving after the increment makes currentLevel and max_level point at the next level.
+        // Saving after the increment makes currentLevel point at the next level, and max_level too
+        // when that level is new.
         SaveLoad.Save();
         SceneManager.LoadScene("mission");
     }

@@ -67,7 +67,7 @@ public class ResourcesController : MonoBehaviour {
 
             if(_instance==null){
 
-                return new ResourcesController();
+                return FindObjectOfType<ResourcesController>();
             }
 
             return _instance;

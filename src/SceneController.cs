@@ -72,7 +72,7 @@ public class SceneController : MonoBehaviour
             if (instance == null)
             {
                 // если не задеплоллен singleton control
-                return new SceneController();
+                return FindObjectOfType<SceneController>();
             }
 
             return instance;

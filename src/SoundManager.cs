@@ -18,7 +18,7 @@ public class SoundManager : MonoBehaviour {
         {
             if (instance == null)
             {
-                return new SoundManager();
+                return FindObjectOfType<SoundManager>();
             }
 
             return instance;

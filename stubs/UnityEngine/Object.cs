@@ -53,6 +53,13 @@ namespace UnityEngine
             return found.ToArray();
         }
 
+        /// <summary>The first component of type T on an active object, or null.</summary>
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            T[] found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
+        }
+
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Clone(original, position, rotation);
